@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
 	public static class Application {
-		public static string loadedLevelName { get; private set; }
+		public static string loadedLevelName { get; internal set; }
 
 		// Removes the scene's objects, all but those kept by DontDestroyOnLoad, and runs the builder
 		// that the host registered for the new scene.
