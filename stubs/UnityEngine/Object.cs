@@ -60,7 +60,6 @@ namespace UnityEngine {
 			all.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public bool activeSelf => active;
@@ -94,6 +93,9 @@ namespace UnityEngine {
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
+
+		// The components of type T on every object active in the hierarchy.
+		internal static List<T> Live<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();

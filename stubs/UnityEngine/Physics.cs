@@ -2,7 +2,6 @@
 // that move by their velocity. No gravity and no collision response.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine {
 	public class Collider : Component {
@@ -31,14 +30,11 @@ namespace UnityEngine {
 	public static class Physics {
 		static HashSet<(SphereCollider, SphereCollider)> touching = new HashSet<(SphereCollider, SphereCollider)>();
 
-		static List<T> Live<T>() where T : Component =>
-			GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-
 		// The nearest collider that the ray meets within distance; one that holds the origin is skipped.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) {
 			hit = default;
 			Vector3 d = direction.normalized;
-			foreach (var c in Live<SphereCollider>()) {
+			foreach (var c in GameObject.Live<SphereCollider>()) {
 				Vector3 oc = c.transform.position - origin;
 				float r2 = c.radius * c.radius, along = Vector3.Dot(oc, d), off = oc.sqrMagnitude - along * along;
 				if (oc.sqrMagnitude <= r2 || off > r2) continue;
@@ -51,9 +47,9 @@ namespace UnityEngine {
 		// One fixed step: moves the rigidbodies, then sends enter and exit messages for pairs that
 		// began or stopped overlapping.
 		internal static void Step() {
-			foreach (var body in Live<Rigidbody>())
+			foreach (var body in GameObject.Live<Rigidbody>())
 				if (!body.isKinematic) body.transform.position += body.velocity * Time.fixedDeltaTime;
-			var colliders = Live<SphereCollider>();
+			var colliders = GameObject.Live<SphereCollider>();
 			var now = new HashSet<(SphereCollider, SphereCollider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
@@ -75,7 +71,7 @@ namespace UnityEngine {
 		static bool Active(Collider c) => c && c.gameObject.activeInHierarchy;
 
 		static void Tell(Collider c, string message, object value) {
-			if (Active(c)) foreach (var b in c.gameObject.components.OfType<MonoBehaviour>().ToList()) Host.Call(b, message, value);
+			if (Active(c)) c.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
