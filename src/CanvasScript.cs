@@ -566,7 +566,12 @@ public class CanvasScript : MonoBehaviour
         
         GameFailedScreen.SetActive(true);
         TrainRunSound.GetComponent<AudioSource>().volume = 0;
-        TrainRunSound.GetComponent<TrainEngine>().TrainCrashSound.clip = null;
+        if(TrainRunSound.GetComponent<VehicleFollowing>() != null) {
+            TrainRunSound.GetComponent<VehicleFollowing>().TrainCrashSound.clip = null;
+        }
+        if(TrainRunSound.GetComponent<TrainEngine>() != null) {
+            TrainRunSound.GetComponent<TrainEngine>().TrainCrashSound.clip = null;
+        }
         if (SnowWindy != null) {
             SnowWindy.GetComponent<AudioSource>().volume = 0;
         }

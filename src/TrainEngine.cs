@@ -181,6 +181,7 @@ public class TrainEngine : MonoBehaviour {
 		if(!b_Direction){
 
 			if(Global.LastDirection){
+				pathLength = path.Length;
 				targetPoint = path.GetPoint (curPathIndex);
 				if(Vector3.Distance (transform.position, targetPoint) < path.Radius){
 					// Reaching a waypoint (closer than Radius) moves to the next one, or wraps to
@@ -194,8 +195,6 @@ public class TrainEngine : MonoBehaviour {
 					}
 				}
 
-				// pathLength is shared between routes and is overwritten by the branch blocks, so
-				// this check uses the last route length that was set.
 				if(curPathIndex >= pathLength){return;}
 				if(curPathIndex >= pathLength - 1 && !isLooping)
 					velocity += Steer (targetPoint, true);
@@ -212,6 +211,7 @@ public class TrainEngine : MonoBehaviour {
 
 
 			if(Global.firstDirection){
+				pathLength = path.Length;
 				targetPoint = path.GetPoint (curPathIndex);
 				if(Vector3.Distance (transform.position, targetPoint) < path.Radius){
 					if(curPathIndex < pathLength - 1){

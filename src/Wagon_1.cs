@@ -126,6 +126,7 @@ public class Wagon_1 : MonoBehaviour
         {
             if (Global.LastDirection == true)
             {
+                pathLength = path.Length;
                 targetPoint = path.GetPoint(curPathIndex); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path.Radius) // Check radius of waypoint
@@ -161,6 +162,7 @@ public class Wagon_1 : MonoBehaviour
 
             if (Global.firstDirection == true)
             {
+                pathLength = path.Length;
                 targetPoint = path.GetPoint(curPathIndex); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path.Radius) // Check radius of waypoint
@@ -191,6 +193,7 @@ public class Wagon_1 : MonoBehaviour
 
             if (Global.thirdDirection == true)
             {
+                pathLength = path_2.Length;
                 targetPoint = path_2.GetPoint(tempPathIndex2); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path_2.Radius) // Check radius of waypoint
@@ -221,8 +224,6 @@ public class Wagon_1 : MonoBehaviour
 
             if (Global.FiveDirection == true)
             {
-                // pathLength is reassigned to this track's length and stays at that value for any
-                // later block that reads it.
                 pathLength = path_3.Length;
                 targetPoint = path_3.GetPoint(tempPathIndex4); // Get waypoint
 

@@ -116,6 +116,7 @@ public class Wagon_2 : MonoBehaviour
         {
             if (Global.LastDirection == true)
             {
+                pathLength = path.Length;
                 targetPoint = path.GetPoint(curPathIndex); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path.Radius) // Check radius of waypoint
@@ -150,6 +151,7 @@ public class Wagon_2 : MonoBehaviour
 
             if (Global.firstDirection == true)
             {
+                pathLength = path.Length;
                 targetPoint = path.GetPoint(curPathIndex); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path.Radius) // Check radius of waypoint
@@ -180,6 +182,7 @@ public class Wagon_2 : MonoBehaviour
 
             if (Global.thirdDirection == true)
             {
+                pathLength = path_2.Length;
                 targetPoint = path_2.GetPoint(tempPathIndex2); // Get waypoint
 
                 if (Vector3.Distance(transform.position, targetPoint) < path_2.Radius) // Check radius of waypoint
@@ -210,8 +213,6 @@ public class Wagon_2 : MonoBehaviour
 
             if (Global.FiveDirection == true)
             {
-                // pathLength now holds path_3's count and keeps it for later checks until another
-                // route resets it.
                 pathLength = path_3.Length;
                 targetPoint = path_3.GetPoint(tempPathIndex4); // Get waypoint
 

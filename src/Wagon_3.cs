@@ -156,6 +156,7 @@ public class Wagon_3 : MonoBehaviour
 		{
 			if(Global.LastDirection == true)
 			{
+				pathLength = path.Length;
 				targetPoint = path.GetPoint(curPathIndex);
 				
 				// A point counts as reached inside Radius. The index then advances, wraps to 0
@@ -196,6 +197,7 @@ public class Wagon_3 : MonoBehaviour
 			}
 			if(Global.firstDirection == true)
 			{
+				pathLength = path.Length;
 				targetPoint = path.GetPoint(curPathIndex);
 				
 				if(Vector3.Distance(transform.position, targetPoint) < path.Radius) 
@@ -230,6 +232,7 @@ public class Wagon_3 : MonoBehaviour
 			}
 			if(Global.thirdDirection == true)
 			{
+				pathLength = path_2.Length;
 				targetPoint = path_2.GetPoint(tempPathIndex2);
 				
 				if(Vector3.Distance(transform.position, targetPoint) < path_2.Radius) 
@@ -262,8 +265,6 @@ public class Wagon_3 : MonoBehaviour
 			}
 			if(Global.FiveDirection == true)
 			{
-				// pathLength keeps path_3's length after this, and the blocks above compare
-				// against it on later frames.
 				pathLength = path_3.Length;
 
 				targetPoint = path_3.GetPoint(tempPathIndex4);

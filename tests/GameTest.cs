@@ -58,7 +58,7 @@ public abstract class GameTest : IDisposable {
 		Obj(name, position, parent).AddComponent<T>();
 
 	// A route through these points, or straight along +z every 2 units.
-	protected static T Route<T>(params Vector3[] points) where T : TurnPath, new() {
+	protected static T Route<T>(params Vector3[] points) where T : MonoBehaviour, new() {
 		var root = Obj(typeof(T).Name);
 		foreach (var p in points.Length > 0 ? points : Enumerable.Range(1, 60).Select(i => Z(2 * i))) Obj("point", p, root.transform);
 		return root.AddComponent<T>();
@@ -93,8 +93,9 @@ public abstract class GameTest : IDisposable {
 		return g;
 	}).ToArray();
 
-	// The driving HUD with every object that its buttons touch, joined to the train as in a level.
-	protected CanvasScript Hud() {
+	// The driving HUD with every object that its buttons touch, joined to the train as in a level:
+	// the player's TrainEngine, or another driver's run-sound object.
+	protected CanvasScript Hud(GameObject driver = null) {
 		var hud = Add<CanvasScript>("Canvas");
 		hud.camera = Objs("Camera", 3);
 		foreach (var camera in hud.camera) camera.AddComponent<AudioSource>();
@@ -106,7 +107,7 @@ public abstract class GameTest : IDisposable {
 		(hud.Snow_1, hud.Snow_2, hud.Snow_3, hud.Thunders, hud.PauseMenu, hud.GameFailedScreen, hud.GameSucessScreen) =
 			(Obj("Snow1"), Obj("Snow2"), Obj("Snow3"), Obj("Thunder"), Obj("PauseMenu"), Obj("Failed"), Obj("Success"));
 		foreach (var g in new[] { hud.TrainLight, hud.AIDirectionLight, hud.Snow_1, hud.Snow_2, hud.Snow_3, hud.Thunders, hud.PauseMenu }) g.SetActive(false);
-		(hud.TrainRunSound, hud.MyTrain) = (engine.gameObject, myTrain);
+		(hud.TrainRunSound, hud.MyTrain) = (driver ?? engine.gameObject, myTrain);
 		hud.wolf = Obj("Wildlife").transform;
 		var wild = Add<WolfSound>("Wolf", parent: hud.wolf);
 		(wild.Wolf, wild.Eagle) = (wild.gameObject.AddComponent<AudioSource>(), wild.gameObject.AddComponent<AudioSource>());
@@ -118,10 +119,10 @@ public abstract class GameTest : IDisposable {
 		(hud.Horn, hud.HornSound) = (Add<AudioSource>("Horn"), new AudioClip { name = "horn" });
 		(hud.brake_btn, hud.brakeOn, hud.brakeOff) = (Add<Image>("Brake"), new Sprite { name = "on" }, new Sprite { name = "off" });
 		(hud.Direction_btn_1, hud.Direction_btn_2, hud.Direction_btn_3) = (Add<Image>("Direction1"), Add<Image>("Direction2"), Add<Image>("Direction3"));
-		(engine.direction_btn_1, engine.direction_btn_2, engine.direction_btn_3) = (hud.Direction_btn_1, hud.Direction_btn_2, hud.Direction_btn_3);
 		foreach (var button in new[] { hud.Direction_btn_1, hud.Direction_btn_2, hud.Direction_btn_3 }) button.gameObject.SetActive(false);
 		(hud.NightSky, hud.SunnySky, hud.SnowSky) = (new Material(), new Material(), new Material());
-		engine.GUIManager = hud.gameObject;
+		if (engine != null)
+			(engine.direction_btn_1, engine.direction_btn_2, engine.direction_btn_3, engine.GUIManager) = (hud.Direction_btn_1, hud.Direction_btn_2, hud.Direction_btn_3, hud.gameObject);
 		return hud;
 	}
 

@@ -147,7 +147,8 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void Job07_ASwitchPressedAtAJunctionTurnsTheTrainOntoTheBranch() {
-		Train();
+		// Path1 goes on from point 395, past the branch's end, where the LastDirection press puts the train.
+		Train(Enumerable.Range(1, 420).Select(i => i <= 395 ? Z(2 * i) : Z(24 + 2 * (i - 396), 15)).ToArray());
 		engine.path_1 = Route<TurnPath>(Z(8, 1), Z(10, 3), Z(12, 5), Z(14, 7), Z(16, 9), Z(18, 11), Z(20, 13), Z(22, 15));
 		var wagons = Wagons();
 		var hud = Hud();
@@ -167,12 +168,24 @@ public class JobTests : GameTest {
 		Until(() => wagons.Item3.transform.position.x > 1, 120);
 		Assert.True(engine.transform.position.x > 5);
 		Assert.True(wagons.Item1.transform.position.x > 3);
+
+		hud.SafeDirectionRealse();
+		Sphere("Junction", Z(20, 13), 1, true, "Turn");
+		Sphere("Back", Z(20, 13), 1, true, "LastDirection");
+		Until(() => Global.Direction_Enabled, 60);
+		hud.SafeDirection();
+		Assert.False(Global.DirectionState);
+		Until(() => new[] { engine.curPathIndex, wagons.Item1.curPathIndex, wagons.Item2.curPathIndex, wagons.Item3.curPathIndex }.All(index => index > 397), 60);
 	}
 
 	[Fact]
 	public void Job08_WagonsTakeTheEnginesGearKeepTheirGapAndTheFirstDriftsAfterACrash() {
-		Train();
+		// A Path1 of 10 points and a longer path_2 that the Third junction turns the train onto.
+		Train(Enumerable.Range(1, 10).Select(i => Z(2 * i)).ToArray());
 		var (first, second, third) = Wagons();
+		engine.path_2 = first.path_2 = second.path_2 = third.path_2 = Route<TurnPath_2>();
+		engine.direction_btn_2 = Add<Image>("Direction2");
+		Sphere("Junction", Z(2), 1, true, "Third");
 		Run(1);
 		first.transform.position = Z(-5);
 		Run(2.1f);
@@ -183,6 +196,9 @@ public class JobTests : GameTest {
 			Assert.Equal(TrainEngine.gearLevel, gear, 3);
 			Assert.True(car.position.z > start + 1);
 		}
+		Until(() => new[] { first.tempPathIndex2, second.tempPathIndex2, third.tempPathIndex2 }.All(index => index > 12), 60);
+		foreach (var (car, front) in new[] { (first.transform, engine.transform), (second.transform, first.transform), (third.transform, second.transform) })
+			Assert.InRange(Vector3.Distance(car.position, front.position), 3.5f, 4.5f);
 		Global.Crashed = true;
 		Run(0.1f);
 		float ahead = first.transform.position.z - second.transform.position.z;
@@ -459,7 +475,7 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void Job15_TheOtherDriverCompletesItsRouteThenCrashes() {
-		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player", Obj("MyTrain").transform);
+		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player", myTrain = Obj("MyTrain").transform);
 		body.AddComponent<Rigidbody>().isKinematic = true;
 		var driver = body.AddComponent<VehicleFollowing>();
 		(driver.path, driver.speedValue, driver.MyTrain) = (Route<Path1>(), Add<Slider>("Slider"), body.transform.parent);
@@ -470,6 +486,7 @@ public class JobTests : GameTest {
 		var mover = damage.AddComponent<hoMove>();
 		(mover.enabled, driver.DamageTrain) = (false, damage);
 		foreach (var (z, tag) in new[] { (4f, "KHAVA"), (10f, "KHAVA"), (16f, "VLADI") }) Sphere(tag, Z(z), 1, true, tag);
+		var hud = Hud(body);
 		Run(1);
 		driver.speedValue.value = 0.99f;
 		Until(() => driver.BlueSignal[0].activeSelf, 60);
@@ -490,6 +507,9 @@ public class JobTests : GameTest {
 		Assert.Equal(Global.GameState.Failed, Global.gamestate);
 		Assert.True(Global.Crashed);
 		Assert.False(body.GetComponent<Rigidbody>().isKinematic);
+		Run(10.1f);
+		Assert.True(hud.GameFailedScreen.activeSelf);
+		Assert.Null(driver.TrainCrashSound.clip);
 	}
 
 	[Fact]
