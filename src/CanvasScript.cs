@@ -49,6 +49,7 @@ public class CanvasScript : MonoBehaviour
     private int WargonNumber;
     public int nextactiveobject;
     private int currentActiveObject;
+    private int currentActiveEngine;
     public GoogleAnalyticsV3 googleAnalytics;
 	public GameObject admob;
     private int HornNumber;
@@ -129,8 +130,6 @@ public class CanvasScript : MonoBehaviour
             // Exactly one camera is left active; all the others are switched off in the same pass.
             camera[i].SetActive(i == nextactiveobject);
         }
-        // currentActiveObject is also used by engine1, so switching cameras shifts where the
-        // engine cycle starts, and the reverse is true as well.
         currentActiveObject = nextactiveobject;
         // Cameras 1 and 2 each get their own control room and mute the wolf and eagle sounds; any
         // other index hides both rooms and turns those sounds back up.
@@ -172,14 +171,13 @@ public class CanvasScript : MonoBehaviour
     //---------------------------
     public void engine1()
     {
-        // This uses the same wrap-around rule as _camera and shares its index, so engine.Length
-        // and camera.Length must both cover whatever index the other method leaves behind.
-        nextactiveobject = currentActiveObject + 1 >= engine.Length ? 0 : currentActiveObject + 1;
+        // This uses the same wrap-around rule as _camera, on an index of its own.
+        nextactiveobject = currentActiveEngine + 1 >= engine.Length ? 0 : currentActiveEngine + 1;
         for (int i = 0; i < engine.Length; i++)
         {
             engine[i].SetActive(i == nextactiveobject);
         }
-        currentActiveObject = nextactiveobject;
+        currentActiveEngine = nextactiveobject;
     }
     //---------------------------
     //	Change Engine Object End                                             	

@@ -19,9 +19,8 @@ public class CubeShootMissile : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// For each tag, this picks the nearest object whose normalized direction dot forward is at
-	/// least AimDirection. A dot product never goes above 1, so the value 15 never matches.
-	/// tmpTarget is kept across calls, so an earlier pick remains the target.
+	/// For each tag, this picks the nearest object that lies within AimDirection degrees of
+	/// forward. tmpTarget is kept across calls, so an earlier pick remains the target.
 	/// </summary>
 	void LookAtTarget () {
 		for (int i = 0; i < TargetTag.Length; i++) {
@@ -33,7 +32,7 @@ public class CubeShootMissile : MonoBehaviour {
 						Vector3 posDelta = (Enemies[j].transform.position - transform.position).normalized;
 						float directionValue = Vector3.Dot(posDelta, transform.forward);
 						float camDistance = Vector3.Distance(Enemies[j].transform.position, transform.position);
-						if (directionValue >= AimDirection && distance > camDistance) {
+						if (directionValue >= Mathf.Cos(AimDirection * Mathf.Deg2Rad) && distance > camDistance) {
 							distance = camDistance;
 							tmpTarget = Enemies[j];
 						}

@@ -18,7 +18,7 @@ public class Trai : MonoBehaviour
     {            
         // Speed eases toward plannspeed, which Start sets to minspeed, so speed settles at
         // minspeed; forward velocity is then scaled by 1.2.
-        speed = Mathf.Lerp(speed, plannspeed, Time.fixedDeltaTime * speedDamping);
+        speed = Mathf.Lerp(speed, plannspeed, Time.deltaTime * speedDamping);
         rigidbody.velocity = transform.forward * speed * 1.2f;        
 	}
 }

@@ -573,8 +573,8 @@ public class TrainEngine : MonoBehaviour {
 
 
 			if(Explosion != null || FireExplosion != null){
-					Explosion.SetActive(true);
-					FireExplosion.SetActive(true);
+					if(Explosion != null) Explosion.SetActive(true);
+					if(FireExplosion != null) FireExplosion.SetActive(true);
 					StartCoroutine("FireDelay");
 			}
 			if(TrainCrash != null){
@@ -639,8 +639,8 @@ public class TrainEngine : MonoBehaviour {
 			gearLevel  = 0.2f;
 			CanvasScript.LevelFailed();
 				if(FireExplosion != null || Explosion != null){
-					Explosion.SetActive(true);
-					FireExplosion.SetActive(true);
+					if(Explosion != null) Explosion.SetActive(true);
+					if(FireExplosion != null) FireExplosion.SetActive(true);
 				}
 
 	}

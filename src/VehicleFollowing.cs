@@ -321,9 +321,8 @@ public class VehicleFollowing : MonoBehaviour
           // gearLevel stays at 2.5 after the impact so the train keeps creeping forward until the
           // coroutine lowers it.
           gearLevel = 2.5f ;
-            // Requires DamageTrain to be assigned, although the proximity check treats it as
-            // optional.
-            DamageTrain.GetComponent<hoMove>().speed = 0.01f;
+            if (DamageTrain != null)
+                DamageTrain.GetComponent<hoMove>().speed = 0.01f;
            
             StartCoroutine("TrainCrashFunction");
             if (Explosion != null)

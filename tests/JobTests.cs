@@ -234,6 +234,11 @@ public class JobTests : GameTest {
 			(walker.TargetTag, walker.Rayposition) = (new[] { "Train" }, man);
 			return walker;
 		}).ToArray();
+		// Out of the raycast's 20 units, but within AimDirection's 15 degrees of the stopped train.
+		var far = Sphere("FarWaiting", Z(20, -25), 0.3f, false);
+		far.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
+		far.AddComponent<Animation>();
+		(far.AddComponent<CubeShootMissile>().TargetTag, far.GetComponent<CubeShootMissile>().Rayposition) = (new[] { "Train" }, far);
 		Run(1);
 		slider.value = 0.99f;
 		Until(() => Global._state == Global.StationState.Reached, 60);
@@ -250,6 +255,7 @@ public class JobTests : GameTest {
 		slider.value = 0;
 		Until(() => Global.Passenger_Number_2 == 3, 40);
 		Assert.All(boarding, walker => Assert.False(walker.gameObject.activeSelf));
+		Assert.True(far.transform.position.x > -24.9f, "x " + far.transform.position.x);
 
 		slider.value = 0.99f;
 		Until(() => Global.StationNumber == 3, 60);

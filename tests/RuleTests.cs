@@ -111,17 +111,16 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
-	public void CamerasAndEnginesShareOneWrappingIndexAndTheHornRestsThreeSeconds() {
+	public void CamerasAndEnginesEachCycleOnTheirOwnIndexAndTheHornRestsThreeSeconds() {
 		Train();
 		var hud = Hud();
 		Run(0.1f);
 		hud._camera();
 		hud._camera();
 		hud.engine1();
-		Assert.Equal(0, hud.nextactiveobject);
-		Assert.True(hud.engine[0].activeSelf && !hud.engine[2].activeSelf);
+		Assert.True(hud.engine[1].activeSelf && !hud.engine[0].activeSelf);
 		hud._camera();
-		Assert.True(hud.camera[1].activeSelf);
+		Assert.True(hud.camera[0].activeSelf && !hud.camera[2].activeSelf);
 
 		hud.WhistleButton();
 		hud.WhistleRealse();
@@ -265,6 +264,23 @@ public class RuleTests : GameTest {
 		Run(0.2f);
 		Assert.Equal(Global.GameState.Failed, Global.gamestate);
 		Assert.True(Global.Crashed && engine.Explosion.activeSelf && engine.FireExplosion.activeSelf);
+	}
+
+	[Fact]
+	public void TheOtherDriverCrashesOnAnEnemyWithNoDamageTrainAssigned() {
+		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player");
+		body.AddComponent<Rigidbody>().isKinematic = true;
+		var driver = body.AddComponent<VehicleFollowing>();
+		(driver.path, driver.speedValue, driver.Explosion) = (Route<Path1>(), Add<Slider>("Slider"), Objs("Explosion", 1, false)[0]);
+		(driver.TrainSound_out, driver.TrainCrashSound, driver.TrainCrash) = (body.AddComponent<AudioSource>(), body.AddComponent<AudioSource>(), new AudioClip { name = "crash" });
+		Sphere("Wreck", Z(10), 1.5f, false, "Enemy");
+		Run(1);
+		driver.speedValue.value = 0.99f;
+		Until(() => driver.Explosion.activeSelf, 60);
+		Assert.Equal(1, Printed("plays crash"));
+		Run(3.1f);
+		Assert.Equal(Global.GameState.Failed, Global.gamestate);
+		Assert.False(body.GetComponent<Rigidbody>().isKinematic);
 	}
 
 	[Fact]

@@ -139,5 +139,7 @@ namespace UnityEngine {
 			return length - Math.Abs(m - length);
 		}
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
+		public const float Deg2Rad = MathF.PI / 180f;
+		public static float Cos(float f) => MathF.Cos(f);
 	}
 }
