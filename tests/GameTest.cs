@@ -76,6 +76,16 @@ public abstract class GameTest : IDisposable {
 		return engine;
 	}
 
+	// The other driver: a VehicleFollowing tagged Player under MyTrain, on a Path1.
+	protected VehicleFollowing Driver() {
+		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player", myTrain = Obj("MyTrain").transform);
+		body.AddComponent<Rigidbody>().isKinematic = true;
+		var driver = body.AddComponent<VehicleFollowing>();
+		(driver.path, driver.speedValue, driver.MyTrain) = (Route<Path1>(), Add<Slider>("Slider"), myTrain);
+		(driver.TrainSound_out, driver.TrainCrashSound) = (body.AddComponent<AudioSource>(), body.AddComponent<AudioSource>());
+		return driver;
+	}
+
 	// Three wagons behind the engine, named and typed as CanvasScript looks for them under MyTrain.
 	protected (Wagon_1, Wagon_2, Wagon_3) Wagons() {
 		var first = Add<Wagon_1>("Wagon_passenger_WS_01", Z(-4), myTrain);

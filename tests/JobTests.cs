@@ -226,19 +226,17 @@ public class JobTests : GameTest {
 		}
 		Sphere("StationIn", Z(6.5f, 4.5f), 3.3f, true, "StationIn");
 		var waiting = Obj("Passengers").transform;
-		var boarding = Enumerable.Range(0, 3).Select(i => {
-			var man = Sphere("Waiting", Z(18.5f + 0.5f * i, -2.3f), 0.3f, false, parent: waiting);
+		CubeShootMissile Waiting(Vector3 at, Transform parent = null) {
+			var man = Sphere("Waiting", at, 0.3f, false, parent: parent);
 			man.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
 			man.AddComponent<Animation>();
 			var walker = man.AddComponent<CubeShootMissile>();
 			(walker.TargetTag, walker.Rayposition) = (new[] { "Train" }, man);
 			return walker;
-		}).ToArray();
+		}
+		var boarding = Enumerable.Range(0, 3).Select(i => Waiting(Z(18.5f + 0.5f * i, -2.3f), waiting)).ToArray();
 		// Out of the raycast's 20 units, but within AimDirection's 15 degrees of the stopped train.
-		var far = Sphere("FarWaiting", Z(20, -25), 0.3f, false);
-		far.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
-		far.AddComponent<Animation>();
-		(far.AddComponent<CubeShootMissile>().TargetTag, far.GetComponent<CubeShootMissile>().Rayposition) = (new[] { "Train" }, far);
+		var far = Waiting(Z(20, -25)).transform;
 		Run(1);
 		slider.value = 0.99f;
 		Until(() => Global._state == Global.StationState.Reached, 60);
@@ -255,7 +253,7 @@ public class JobTests : GameTest {
 		slider.value = 0;
 		Until(() => Global.Passenger_Number_2 == 3, 40);
 		Assert.All(boarding, walker => Assert.False(walker.gameObject.activeSelf));
-		Assert.True(far.transform.position.x > -24.9f, "x " + far.transform.position.x);
+		Assert.True(far.position.x > -24.9f, "x " + far.position.x);
 
 		slider.value = 0.99f;
 		Until(() => Global.StationNumber == 3, 60);
@@ -481,11 +479,8 @@ public class JobTests : GameTest {
 
 	[Fact]
 	public void Job15_TheOtherDriverCompletesItsRouteThenCrashes() {
-		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player", myTrain = Obj("MyTrain").transform);
-		body.AddComponent<Rigidbody>().isKinematic = true;
-		var driver = body.AddComponent<VehicleFollowing>();
-		(driver.path, driver.speedValue, driver.MyTrain) = (Route<Path1>(), Add<Slider>("Slider"), body.transform.parent);
-		(driver.TrainSound_out, driver.TrainCrashSound) = (body.AddComponent<AudioSource>(), body.AddComponent<AudioSource>());
+		var driver = Driver();
+		var body = driver.gameObject;
 		(driver.RedSignalPosistions, driver.BlueSignal) = (new[] { Obj("Red", Z(8, 2)).transform }, Objs("Blue", 1, false));
 		var damage = Sphere("DamageTrain", Z(45), 1.5f, false, "Enemy");
 		damage.transform.rotation = Quaternion.LookRotation(Z(-1));

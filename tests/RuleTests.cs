@@ -268,11 +268,8 @@ public class RuleTests : GameTest {
 
 	[Fact]
 	public void TheOtherDriverCrashesOnAnEnemyWithNoDamageTrainAssigned() {
-		var body = Sphere("Train", Vector3.zero, 1.5f, false, "Player");
-		body.AddComponent<Rigidbody>().isKinematic = true;
-		var driver = body.AddComponent<VehicleFollowing>();
-		(driver.path, driver.speedValue, driver.Explosion) = (Route<Path1>(), Add<Slider>("Slider"), Objs("Explosion", 1, false)[0]);
-		(driver.TrainSound_out, driver.TrainCrashSound, driver.TrainCrash) = (body.AddComponent<AudioSource>(), body.AddComponent<AudioSource>(), new AudioClip { name = "crash" });
+		var driver = Driver();
+		(driver.Explosion, driver.TrainCrash) = (Objs("Explosion", 1, false)[0], new AudioClip { name = "crash" });
 		Sphere("Wreck", Z(10), 1.5f, false, "Enemy");
 		Run(1);
 		driver.speedValue.value = 0.99f;
@@ -280,7 +277,7 @@ public class RuleTests : GameTest {
 		Assert.Equal(1, Printed("plays crash"));
 		Run(3.1f);
 		Assert.Equal(Global.GameState.Failed, Global.gamestate);
-		Assert.False(body.GetComponent<Rigidbody>().isKinematic);
+		Assert.False(driver.GetComponent<Rigidbody>().isKinematic);
 	}
 
 	[Fact]
