@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// AI train following a path while its speed eases from 20 toward max.
+/// AI train, held until StartMove, following a path while its speed eases from 20 toward max.
 /// </summary>
 public class AIPathMove : MonoBehaviour
 {
@@ -23,7 +23,7 @@ public class AIPathMove : MonoBehaviour
 	Vector3 velocity ;
 	public bool isLooping = true;
 
-	private bool speed_flag = true;
+	private bool speed_flag = false;
 	// Use this for initialization
 	void Start ()
 	{ 
@@ -45,6 +45,8 @@ public class AIPathMove : MonoBehaviour
 			// The rate is tiny: about 0.00003 per frame at 60 fps, so speed falls very slowly.
 			speed = Mathf.Lerp (speed, max, Time.deltaTime * 0.002f);
 		}
+		else
+			return;
 		
 		// move ahead
 		curSpeed = speed * Time.deltaTime;

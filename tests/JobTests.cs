@@ -450,7 +450,7 @@ public class JobTests : GameTest {
 
 		Run(1.9f);
 		Assert.Equal(Z(0, -15), damage.transform.position);
-		Run(1.6f);
+		Run(2.6f);
 		Assert.False(pass.signal.activeSelf || pass.yellow.activeSelf || pass.light[0].activeSelf);
 		Assert.True(pass.Bell_Signal.activeSelf && pass.light[1].activeSelf);
 		Assert.Equal(1, Printed("Harbour plays whistle once"));
