@@ -35,9 +35,7 @@ public class Level1TrainSimulation : MonoBehaviour {
 	
 	void Update () 
 	{
-		bool comparess = true;
-		bool comparesss = Global.BrakeState;
-		if(comparesss == false)
+		if(Global.BrakeState == false)
 		{
 		   // Slider bands set the target gear: 1 → 10, 0.8 → 3.6, 0.5 → 1.5, 0.2 → 0.5; exactly
 		   // 0.6 falls in the ×4.5 band because it is tested first.
@@ -61,7 +59,7 @@ public class Level1TrainSimulation : MonoBehaviour {
 			  }
 		   }
 		}
-		else if(comparesss == comparess)
+		else if(Global.BrakeState == true)
 		{
 			 // Braking forces the slider to zero and decays faster, 0.1 against 0.08.
 			 speedValue.value = 0.0f; 

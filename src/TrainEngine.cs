@@ -108,9 +108,7 @@ public class TrainEngine : MonoBehaviour {
 
 
 
-		bool Brake = Global.BrakeState;
-
-		 	if(!Brake){
+		 	if(!Global.BrakeState){
 
 			if(!StrongFlag){	      
 					//	Engine On
@@ -143,7 +141,7 @@ public class TrainEngine : MonoBehaviour {
 				}
 			}
 			
-		}else if(Brake == true){
+		}else if(Global.BrakeState == true){
 
 			if(!StrongFlag){
 				//	Engine Off
@@ -176,9 +174,7 @@ public class TrainEngine : MonoBehaviour {
 	/// steers and moves the train again in the same frame.
 	/// </summary>
 	private void SafeDirection(){
-		bool b_Direction = Global.DirectionState;
-
-		if(!b_Direction){
+		if(!Global.DirectionState){
 
 			if(Global.LastDirection){
 				pathLength = path.Length;
@@ -286,7 +282,7 @@ public class TrainEngine : MonoBehaviour {
 				
 			}
 			
-		}else if(b_Direction == true){
+		}else if(Global.DirectionState == true){
 			// Level3First and Level4First triggers both set this flag, so they share path_1 and
 			// tempPathIndex with secondDirection.
 			if(Global.Level3FirstChangePath){

@@ -60,10 +60,8 @@ public class Wagon_1 : MonoBehaviour
 
     void Update()
     {
-        bool b = true;
         SafeDirection();
-        bool state = Global.BrakeState;
-        if (state == false)
+        if (Global.BrakeState == false)
         {
             // Each throttle band blends from TrainEngine.gearLevel toward throttle times a band
             // factor, so wagons take their gear from the shared engine value. For example,
@@ -93,7 +91,7 @@ public class Wagon_1 : MonoBehaviour
                 if(Global.Crashed == true)
                     gearLevel = 0.2f;
         }
-        else if (state == b)
+        else if (Global.BrakeState == true)
         {
             // The brake clears the slider, so releasing the brake does not resume the earlier
             // throttle.
@@ -120,9 +118,7 @@ public class Wagon_1 : MonoBehaviour
     /// </summary>
     void SafeDirection()
     {
-        bool temp = true;
-        bool state = Global.DirectionState;
-        if (state == false)
+        if (Global.DirectionState == false)
         {
             if (Global.LastDirection == true)
             {
@@ -253,7 +249,7 @@ public class Wagon_1 : MonoBehaviour
                 }
             }
         }
-        else if (state == temp)
+        else if (Global.DirectionState == true)
         {
 
             if (Global.Level3FirstChangePath)

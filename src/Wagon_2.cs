@@ -54,10 +54,8 @@ public class Wagon_2 : MonoBehaviour
 
     void Update()
     {
-        bool b = true;
         SafeDirection();
-        bool state = Global.BrakeState;
-        if (state == false)
+        if (Global.BrakeState == false)
         {
             // The gear blends from the shared TrainEngine.gearLevel toward throttle times a band
             // factor. Throttle 0.8 aims at 2.0 with t ≈ 0.016 * 0.008 per frame.
@@ -83,7 +81,7 @@ public class Wagon_2 : MonoBehaviour
                 if(Global.Crashed == true)
                     gearLevel = 0.2f;
         }
-        else if (state == b)
+        else if (Global.BrakeState == true)
         {
             // Braking clears the throttle, so it must be raised again after release.
             speedValue.value = 0;
@@ -110,9 +108,7 @@ public class Wagon_2 : MonoBehaviour
     /// </summary>
     void SafeDirection()
     {
-        bool temp = true;
-        bool state = Global.DirectionState;
-        if (state == false)
+        if (Global.DirectionState == false)
         {
             if (Global.LastDirection == true)
             {
@@ -242,7 +238,7 @@ public class Wagon_2 : MonoBehaviour
                 }
             }
         }
-        else if (state == temp)
+        else if (Global.DirectionState == true)
         {
 
             if (Global.Level3FirstChangePath)

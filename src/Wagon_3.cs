@@ -54,10 +54,6 @@ public class Wagon_3 : MonoBehaviour
 		curSpeed = 0;
 
 	}
-	/// <summary>
-	/// Compared with BrakeState and DirectionState, so "== flag" means "== true".
-	/// </summary>
-	bool flag = true;
 	// Update is called once per frame
 	void Update ()
 	{
@@ -114,7 +110,7 @@ public class Wagon_3 : MonoBehaviour
 				gearLevel = 0.2f;
 			}
 		}
-		else if(Global.BrakeState==flag)
+		else if(Global.BrakeState==true)
 		{
 			
 			// Braking forces the slider back to zero, so the player's setting is lost.
@@ -301,7 +297,7 @@ public class Wagon_3 : MonoBehaviour
 			}
 
 		}
-		else if(Global.DirectionState == flag)
+		else if(Global.DirectionState == true)
 		{
 			// Level3FirstChangePath and secondDirection share path_1 and tempPathIndex.
 			if(Global.Level3FirstChangePath == true)
