@@ -59,12 +59,12 @@ public class DownPeopleScript : MonoBehaviour
 			 		    {
 				          // Passengers and DownPositions need at least six entries each; spawned
 				          // objects are not tracked here.
-				          GameObject man1 = Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward)) as GameObject;
-						  GameObject man2 = Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward)) as GameObject;
-						  GameObject man3 = Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward)) as GameObject;
-						  GameObject man4 = Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward)) as GameObject;
-						  GameObject man5 = Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward)) as GameObject;
-						  GameObject man6 = Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward)) as GameObject;
+				          Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward));
+						  Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward));
+						  Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward));
+						  Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward));
+						  Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward));
+						  Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward));
 				          mandowned = true;
 				          mandownedtime = DownTime;
 				          
@@ -86,12 +86,12 @@ public class DownPeopleScript : MonoBehaviour
 				    {
 				        if(!mandowned) 
 			 		    {
-			 		       GameObject man1 = Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward)) as GameObject;
-						   GameObject man2 = Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward)) as GameObject;
-						   GameObject man3 = Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward)) as GameObject;
-						   GameObject man4 = Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward)) as GameObject;
-						   GameObject man5 = Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward)) as GameObject;
-						   GameObject man6 = Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward)) as GameObject;
+			 		       Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward));
+						   Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward));
+						   Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward));
+						   Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward));
+						   Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward));
+						   Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward));
 				           mandowned = true;
 				           mandownedtime = DownTime;
 				          
@@ -112,12 +112,12 @@ public class DownPeopleScript : MonoBehaviour
 				    {
 				        if(!mandowned) 
 			 		    {
-				           GameObject man1 = Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward)) as GameObject;
-						   GameObject man2 = Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward)) as GameObject;
-						   GameObject man3 = Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward)) as GameObject;
-						   GameObject man4 = Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward)) as GameObject;
-						   GameObject man5 = Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward)) as GameObject;
-						   GameObject man6 = Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward)) as GameObject;
+				           Instantiate(Passengers[0], DownPositions[0].position, Quaternion.LookRotation(DownPositions[0].forward));
+						   Instantiate(Passengers[1], DownPositions[1].position, Quaternion.LookRotation(DownPositions[1].forward));
+						   Instantiate(Passengers[2], DownPositions[2].position, Quaternion.LookRotation(DownPositions[2].forward));
+						   Instantiate(Passengers[3], DownPositions[3].position, Quaternion.LookRotation(DownPositions[3].forward));
+						   Instantiate(Passengers[4], DownPositions[4].position, Quaternion.LookRotation(DownPositions[4].forward));
+						   Instantiate(Passengers[5], DownPositions[5].position, Quaternion.LookRotation(DownPositions[5].forward));
 				           mandowned = true;
 				           mandownedtime = DownTime;
 				          

@@ -38,8 +38,6 @@ public class TraninWagonLink : MonoBehaviour {
         // a while after the slider first moves.
         gearLevel = Mathf.Lerp(gearLevel, speedValue.value,Time.deltaTime * 0.05f);
         curSpeed = gearLevel * Time.deltaTime;
-      Vector3 dir_link_1 =(LinkPoint_2.position  - transform.position).normalized;
-        float d = Vector3.Dot(dir_link_1, transform.forward);
 
         // With the slider at zero and gearLevel still zero, the wagon is left untouched.
         if (curSpeed != 0)

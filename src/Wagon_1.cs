@@ -368,7 +368,6 @@ public class Wagon_1 : MonoBehaviour
                 // Translate works along the wagon's own forward axis. If TrainDistance is 8 and
                 // the measured gap is 6.5, the wagon moves back 1.5.
                 transform.Translate(0, 0, -(TrainDistance - RealDistance));
-                float curDistance = Vector3.Distance(transform.position, SelfFrontTrain.transform.position);
             }
             if (RealDistance > TrainDistance)
             {

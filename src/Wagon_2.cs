@@ -356,7 +356,6 @@ public class Wagon_2 : MonoBehaviour
                 // Moves back along the wagon's local forward by the shortfall. A recorded gap of 8
                 // and a measured 7 shifts it back 1.
                 transform.Translate(0, 0, -(TrainDistance - RealDistance));
-                float curDistance = Vector3.Distance(transform.position, SelfFrontTrain.transform.position);
             }
             if (RealDistance > TrainDistance)
             {
