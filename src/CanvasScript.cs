@@ -46,7 +46,7 @@ public class CanvasScript : MonoBehaviour
     public Material SunnySky;
     public Material SnowSky;
 
-    private int WargonNumber;
+    private int WagonNumber;
     public int nextactiveobject;
     private int currentActiveObject;
     private int currentActiveEngine;
@@ -189,14 +189,14 @@ public class CanvasScript : MonoBehaviour
     public void car()
     {
         // The counter only toggles between 0 and 1: an increment that reaches 2 resets to 0.
-        if (WargonNumber < 4 && WargonNumber >= 0) {
-            WargonNumber++;
+        if (WagonNumber < 4 && WagonNumber >= 0) {
+            WagonNumber++;
         }
-        if (WargonNumber == 2) {
-            WargonNumber = 0;
+        if (WagonNumber == 2) {
+            WagonNumber = 0;
         }
         // Every wagon child under each parent is hidden first, and then only the child at
-        // WargonNumber is shown. Parents with fewer children end up with none visible.
+        // WagonNumber is shown. Parents with fewer children end up with none visible.
         for (int i = 0; i < ParentObject.Length; i++) {
             for (int j = 0; j < ParentObject[i].childCount; j++) {
                 if (ParentObject[i].GetChild(j).gameObject.activeSelf) {
@@ -205,8 +205,8 @@ public class CanvasScript : MonoBehaviour
             }
             // The childCount check keeps GetChild from going out of range on parents that have
             // fewer children.
-            if (WargonNumber < ParentObject[i].childCount && !ParentObject[i].GetChild(WargonNumber).gameObject.activeSelf) {
-                ParentObject[i].GetChild(WargonNumber).gameObject.SetActive(true);
+            if (WagonNumber < ParentObject[i].childCount && !ParentObject[i].GetChild(WagonNumber).gameObject.activeSelf) {
+                ParentObject[i].GetChild(WagonNumber).gameObject.SetActive(true);
             }
         }
     }

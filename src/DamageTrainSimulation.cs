@@ -29,7 +29,7 @@ public class DamageTrainSimulation : MonoBehaviour {
 	void Update () {
 		// A new coroutine starts each frame. After the first 2 seconds, one delayed TrainMove runs
 		// every frame.
-		StartCoroutine("TRainDelay");
+		StartCoroutine("TrainDelay");
 	}
 
 	public Vector3 Steer(Vector3 target, bool bFinalPoint = false)
@@ -53,7 +53,7 @@ public class DamageTrainSimulation : MonoBehaviour {
 		Vector3 accel = steeringForce/mass;
 		return accel;
     }
-	IEnumerator TRainDelay ()
+	IEnumerator TrainDelay ()
 	{
 		yield return new WaitForSeconds(2); 
 		TrainMove();

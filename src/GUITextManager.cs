@@ -18,7 +18,7 @@ public class GUITextManager : MonoBehaviour
 	float Showtime = 0.0f;
 	float InitTime = 0.0f;
 	float MiddleTime = 0.0f;
-    int passngerNumber;
+    int passengerNumber;
 
     private bool flag = true;
 	
@@ -36,7 +36,7 @@ public class GUITextManager : MonoBehaviour
 		StartCoroutine("UIControlShowTimeDelay");
 		// The passenger count is taken once, so children added or removed later do not change the
 		// boarding threshold.
-		passngerNumber = passengers.childCount;
+		passengerNumber = passengers.childCount;
 		flag = true;
 	}
 
@@ -85,7 +85,7 @@ public class GUITextManager : MonoBehaviour
 
 		// While flag is true the panel stays hidden; the middle message sets flag false once it
 		// has run 10 s, which shows the panel again.
-		if (Global.UIHide && Global.Passenger_Number_2 >= passngerNumber)
+		if (Global.UIHide && Global.Passenger_Number_2 >= passengerNumber)
         {
         	if(flag)
         	{

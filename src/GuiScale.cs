@@ -13,9 +13,9 @@ public class GuiScale : MonoBehaviour {
 		float widthRatio = Screen.width/800.0f;
 		float heightRatio =  Screen.height/480.0f;
 		
-		GUITexture[] all = gameObject.GetComponentsInChildren<GUITexture>();
+		GUITexture[] textures = gameObject.GetComponentsInChildren<GUITexture>();
 		
-		foreach(GUITexture obj in all)
+		foreach(GUITexture obj in textures)
 		{
 			float posX = obj.pixelInset.x*widthRatio;
 			float posY = obj.pixelInset.y*heightRatio;
@@ -25,9 +25,9 @@ public class GuiScale : MonoBehaviour {
 			obj.pixelInset = new Rect(posX,posY,width,height);
 		}
 		
-		GUIText[] all2 = gameObject.GetComponentsInChildren<GUIText>();
+		GUIText[] texts = gameObject.GetComponentsInChildren<GUIText>();
 		
-		foreach(GUIText obj in all2)
+		foreach(GUIText obj in texts)
 		{
 			float posX = obj.pixelOffset.x*widthRatio;
 			float posY = obj.pixelOffset.y*heightRatio;

@@ -15,7 +15,7 @@ public class LoadingManager : MonoBehaviour
 	{
 	
 	}
-	private void LevelAnalytics()
+	private void LoadSelectedLevel()
 	{
 		// Any value outside 1 to 5 loads nothing, and this scene stays.
 		switch (Global.levelnumber) {
@@ -47,7 +47,7 @@ public class LoadingManager : MonoBehaviour
 	private IEnumerator LevelDelay()
 	{
 		yield return new WaitForSeconds (3f);
-		LevelAnalytics ();
+		LoadSelectedLevel ();
 		
 	}
 }

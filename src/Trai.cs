@@ -5,20 +5,20 @@ public class Trai : MonoBehaviour
 
     public float speed = 250;
     public float minspeed = 150;
-    float plannspeed;
+    float plannedSpeed;
     public float speedDamping;
     // Use this for initialization
     void Start ()
     {
-        plannspeed = minspeed;
+        plannedSpeed = minspeed;
     }
 	
 	// Update is called once per frame
 	void Update ()
     {            
-        // Speed eases toward plannspeed, which Start sets to minspeed, so speed settles at
+        // Speed eases toward plannedSpeed, which Start sets to minspeed, so speed settles at
         // minspeed; forward velocity is then scaled by 1.2.
-        speed = Mathf.Lerp(speed, plannspeed, Time.deltaTime * speedDamping);
+        speed = Mathf.Lerp(speed, plannedSpeed, Time.deltaTime * speedDamping);
         rigidbody.velocity = transform.forward * speed * 1.2f;        
 	}
 }

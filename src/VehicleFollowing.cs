@@ -218,13 +218,13 @@ public class VehicleFollowing : MonoBehaviour
             {
                 // Within 2.9 units of a red signal, that signal is hidden and the blue one at the
                 // same index is shown. BlueSignal must be at least as long as RedSignalPosistions.
-                float distancer_2 = Vector3.Distance(transform.position, RedSignalPosistions[j].position);
-                if (distancer_2 <= 2.9f)
+                float distance = Vector3.Distance(transform.position, RedSignalPosistions[j].position);
+                if (distance <= 2.9f)
                 {
                     RedSignalPosistions[j].gameObject.SetActive(false);
                     BlueSignal[j].SetActive(true);
                 }
-                else if (distancer_2 > 2.9f)
+                else if (distance > 2.9f)
                 {
                     RedSignalPosistions[j].gameObject.SetActive(true);
                     BlueSignal[j].SetActive(false);
