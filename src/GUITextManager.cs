@@ -20,7 +20,7 @@ public class GUITextManager : MonoBehaviour
 	float MiddleTime = 0.0f;
     int passengerNumber;
 
-    private bool flag = true;
+    private bool hidePanel = true;
 	
 	void Start () 
 	{
@@ -37,7 +37,7 @@ public class GUITextManager : MonoBehaviour
 		// The passenger count is taken once, so children added or removed later do not change the
 		// boarding threshold.
 		passengerNumber = passengers.childCount;
-		flag = true;
+		hidePanel = true;
 	}
 
 	void Update()
@@ -83,11 +83,11 @@ public class GUITextManager : MonoBehaviour
 		   }
 		 }
 
-		// While flag is true the panel stays hidden; the middle message sets flag false once it
+		// While hidePanel is true the panel stays hidden; the middle message sets it false once it
 		// has run 10 s, which shows the panel again.
 		if (Global.UIHide && Global.Passenger_Number_2 >= passengerNumber)
         {
-        	if(flag)
+        	if(hidePanel)
         	{
         		  if (UIControlPanel != null)
 	              {
@@ -138,7 +138,7 @@ public class GUITextManager : MonoBehaviour
         if(MiddleTime < 10.0f)
 		   {
 		   	     camera_screen.SetActive(true);
-                 flag = true;
+                 hidePanel = true;
 			     MiddleTime += Time.deltaTime;
 			     if(MiddleTime < 3.0f)
 			     {
@@ -153,7 +153,7 @@ public class GUITextManager : MonoBehaviour
 		   else
 		   {
 		   	    camera_screen.SetActive(false);
-                flag = false;
+                hidePanel = false;
 		        Passenger_text_2.text = string.Empty;
 		   }
 	}
